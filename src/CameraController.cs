@@ -19,8 +19,8 @@ public class CameraController : MonoBehaviour {
             for(int i = 0; i < Time.Length; i++)
             {
                 Sum += Time[i];
-                // Running totals; example: durations {2,3} give {2,5}.
-                RealTime[i] = Sum;
+                // Each camera's own duration is the delay before the next switch.
+                RealTime[i] = Time[i];
                 if (i > 0)
                     Cameras[i].gameObject.SetActive(false);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using UnityEngine;
-using Firebase.Analytics;
 using Firebase;
 using System.Collections.Generic;
 
@@ -180,9 +179,7 @@ public class FirebaseRemoteConfig : MonoBehaviour
                 defaults.Add("gps_login", gps_login);
                 defaults.Add("traffic_diff", traffic_diff);
                 defaults.Add("revive_ad_amount", revive_ad_amount);
-                // Registered under "reviveHardCost", but FetchComplete reads
-                // "max_bonus_life_amount", a key with no default here.
-                defaults.Add("reviveHardCost", max_bonus_life_amount);
+                defaults.Add("max_bonus_life_amount", max_bonus_life_amount);
                 defaults.Add("premium_continuation_cost", premium_continuation_cost);
                 defaults.Add("revive_hard_cost_iteration", revive_hard_cost_iteration);
                 defaults.Add("time_revive_count", time_revive_count);
@@ -257,26 +254,10 @@ public class FirebaseRemoteConfig : MonoBehaviour
     }
 
     /// <summary>
-    /// Calls finish for the task state and again for the fetch status, so subscribers normally run
-    /// twice. Values parsed after the first call may not be set yet when it runs.
+    /// Calls finish once, for the fetch status, after the values are parsed.
     /// </summary>
     void FetchComplete(Task fetchTask)
     {
-
-
-        if (fetchTask.IsCanceled)
-        {
-            FinishAction();
-        }
-        else if (fetchTask.IsFaulted)
-        {
-            FinishAction();
-        }
-        else if (fetchTask.IsCompleted)
-        {
-            FinishAction();
-        }
-
         // Activation runs even when the fetch failed, so any previously fetched values become
         // current.
         Firebase.RemoteConfig.FirebaseRemoteConfig.ActivateFetched();

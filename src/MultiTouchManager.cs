@@ -157,9 +157,8 @@ public class MultiTouchManager : MonoBehaviour {
     }
 
     private void ReportPotentialMissclick() {
-        // Reads GameInterface.instance before its null check, so this throws when no game
-        // interface exists.
-        if (GameInterface.instance.tutorialController.brakeTutorialAnalytics)
+        // Does nothing where there is no game interface.
+        if (GameInterface.instance && GameInterface.instance.tutorialController.brakeTutorialAnalytics)
         {
             bool touche = Input.touches.Length > 0 && System.Array.FindIndex(Input.touches, x => x.phase == TouchPhase.Began) >= 0;
             bool mouse = Input.GetMouseButtonDown(0);

@@ -23,11 +23,15 @@ public class OfferBox : MonoBehaviour
         else
         {
             _Container.SetActive(true);
-            // Shakes every 4 s after a first 5 s wait; nothing cancels this repeat, so each enable
-            // adds another one.
+            // Shakes every 4 s after a first 5 s wait; OnDisable cancels it, so enables do not stack.
             InvokeRepeating("Shake", 5, 4f);
         }
         
+    }
+
+    void OnDisable()
+    {
+        CancelInvoke("Shake");
     }
 
     public void Shake()

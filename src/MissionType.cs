@@ -1,0 +1,7 @@
+public enum MissionType
+{
+    ONE_WHEEL,
+    OVERTAKE,
+    WRONG_WAY,
+    AI
+}

@@ -1,0 +1,5 @@
+public static class StageController
+{
+    // The stage being played
+    public static int s_currentStageID;
+}
