@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -35,7 +36,14 @@ public abstract class GameTest : IDisposable
                 if (!f.IsLiteral && !f.IsInitOnly)
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
             if (t.TypeInitializer != null)
-                t.TypeInitializer.Invoke(null, null);
+            {
+                // Runs the static initializers again: reflection's Invoke would not rerun them.
+                var init = new DynamicMethod("Reload", null, Type.EmptyTypes, t.Module, true);
+                var il = init.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                init.Invoke(null, null);
+            }
         }
     }
 
@@ -62,6 +70,57 @@ public abstract class GameTest : IDisposable
     {
         for (int i = 0; i < count; i++)
             Engine.RunFrame(deltaTime);
+    }
+
+    // Adds T to an inactive object, sets it up as a scene file would, then activates it.
+    protected static T Scene<T>(Action<T> setup, GameObject parent = null) where T : Component
+    {
+        var g = Obj(typeof(T).Name, parent, false);
+        var c = g.AddComponent<T>();
+        setup(c);
+        g.SetActive(true);
+        return c;
+    }
+
+    // An interface camera whose world units are screen pixels, with its MultiTouchManager.
+    protected static void TouchCamera()
+    {
+        var cam = Obj("InterfaceCamera");
+        cam.transform.position = new Vector3(960, 540, -10);
+        Add<Camera>(cam).orthographicSize = 540;
+        Add<MultiTouchManager>(cam);
+    }
+
+    protected static T Button<T>(float x, float y, GameObject target = null, string message = null) where T : Multitouchable
+    {
+        var g = Obj(typeof(T).Name + x + "," + y);
+        g.transform.position = new Vector3(x, y, 0);
+        Add<Collider>(g).size = new Vector3(100, 100, 1);
+        var button = Add<T>(g);
+        if (button is Touchable t)
+        {
+            t.target = target;
+            t.message = message;
+        }
+        return button;
+    }
+
+    protected static void Touch(float x, float y, TouchPhase phase = TouchPhase.Began)
+    {
+        Input.touches = new[] { new Touch { fingerId = 1, position = new Vector2(x, y), phase = phase } };
+        Frames(1);
+    }
+
+    protected static void Release()
+    {
+        Input.touches = new Touch[0];
+        Frames(1);
+    }
+
+    protected static void Tap(float x, float y)
+    {
+        Touch(x, y);
+        Release();
     }
 
     protected static TextMesh Text(string name = "Text", GameObject parent = null)

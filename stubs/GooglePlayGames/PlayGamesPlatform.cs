@@ -65,14 +65,13 @@ namespace GooglePlayGames
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
             var data = new LeaderboardScoreData();
-            if (!user.authenticated)
+            Dictionary<string, long> board;
+            // Not valid while signed out, or for a leaderboard that holds no score yet.
+            if (!user.authenticated || !boards.TryGetValue(leaderboardId, out board))
             {
                 callback(data);
                 return;
             }
-            Dictionary<string, long> board;
-            if (!boards.TryGetValue(leaderboardId, out board))
-                board = new Dictionary<string, long>();
             var ranked = board.OrderByDescending(p => p.Value).Select((p, i) => new Score(p.Key, i + 1, p.Value)).ToList();
             int own = ranked.FindIndex(s => s.userID == UserId);
             int first = 0;
