@@ -1,0 +1,200 @@
+using System;
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+// Jobs 10-13 and 21: Play Games sign-in, leaderboards and the leaderboard panel, on a menu scene
+// with the Play Games stand-in behind Social.
+public class PlayGamesTests : GameTest
+{
+    const string Multiplayer = "LEADERBOARD_MULTIPLAYER_ID";
+    GPSManager gps;
+    LeaderboardUI ui;
+    MenuController menu;
+    FieldUI[] rows;
+    GameObject container, reconnect, timeout, loader, blocker, selector;
+    GameObject[] tabs;
+    TextMesh[] weekTabs;
+    PlayerProfile profile;
+    Sprite login = new Sprite(), board = new Sprite(), active = new Sprite();
+    Color on = new Color(0, 1, 0), off = new Color(1, 0, 0);
+
+    public PlayGamesTests()
+    {
+        Add<Connectivity>();
+        Add<TimeManager>();
+        Add<AvatarsCache>();
+        gps = Add<GPSManager>();
+        menu = Scene<MenuController>(m =>
+        {
+            m.paneMainMenu = Obj("MainMenu");
+            m.paneFreeRide = Obj("FreeRide");
+            m.paneSceneSelect = Obj("SceneSelect");
+            m.paneGarage = Obj("Garage");
+            m.oneButtonPopup = Obj("Popup", null, false);
+            m.oneButtonPopupText = Text("PopupText", m.oneButtonPopup);
+            m.oneButtonPopupButtonText = Text("PopupButton", m.oneButtonPopup);
+        });
+        ui = Scene<LeaderboardUI>(l =>
+        {
+            container = Obj("Container");
+            rows = Enumerable.Range(0, 9).Select(i => Scene<FieldUI>(f =>
+            {
+                f.nameText = Text("Name", f.gameObject);
+                f.scoreText = Text("Score", f.gameObject);
+                f.rankText = Text("Rank", f.gameObject);
+                f.selection = Obj("Selection", f.gameObject);
+                f.avatar = Add<Renderer>(Obj("Avatar", f.gameObject));
+            }, container)).ToArray();
+            tabs = new[] { Obj("Tab0"), Obj("Tab1"), Obj("Tab2") };
+            weekTabs = new[] { Text("ThisWeek"), Text("LastWeek") };
+            profile = Scene<PlayerProfile>(p => p.playerName = Text());
+            Set(l, "_Fields", rows);
+            Set(l, "_ActivePage", active);
+            Set(l, "_InactivePage", new Sprite());
+            Set(l, "_Pages", tabs.Select(t => Add<SpriteRenderer>(Obj("Page"))).ToArray());
+            Set(l, "_Tabs", tabs);
+            Set(l, "_TabsNames", tabs.Select(t => Text("TabName")).ToArray());
+            Set(l, "_Container", container);
+            Set(l, "_Reconnect", reconnect = Obj("Reconnect"));
+            Set(l, "_Timeout", timeout = Obj("Timeout"));
+            Set(l, "_Loader", loader = Obj("Loader"));
+            Set(l, "_Blocker", blocker = Obj("Blocker"));
+            Set(l, "_PlayerProfile", profile);
+            Set(l, "_WeekTabs", weekTabs);
+            Set(l, "_WeekSelector", selector = Obj("WeekSelector"));
+            Set(l, "_ActiveWeekColor", on);
+            Set(l, "_InactiveWeekColor", off);
+            Set(l, "_ShowHideArrow", Add<SpriteRenderer>(Obj("Arrow")));
+            l.iconUpperBar = Add<SpriteRenderer>(Obj("Icon"));
+            l.loginSprite = login;
+            l.leaderboardSprite = board;
+        });
+        profile.gameObject.SetActive(false);
+        PlayGamesPlatform.UserName = "Max";
+        Frames(1);
+    }
+
+    void Players()
+    {
+        PlayGamesPlatform.AddScore(Multiplayer, "ann", "Ann", 90);
+        PlayGamesPlatform.AddScore(Multiplayer, "bob", "Bob", 70);
+        PlayGamesPlatform.AddScore(Multiplayer, "cyd", "Cyd", 10);
+        PlayGamesPlatform.AddScore(Multiplayer, "player", "Max", 50);
+    }
+
+    // Signs in as remote config's gps_login asks, which also loads the leaderboard.
+    void SignIn()
+    {
+        FirebaseRemoteConfig.gps_login = 1;
+        gps.Login();
+        Frames(1);
+    }
+
+    string[] Names()
+    {
+        return rows.Select(r => r.nameText.text).ToArray();
+    }
+
+    [Fact]
+    public void LoginAfterRemoteConfigSignsInWhenAskedOnce()
+    {
+        FirebaseRemoteConfig.gps_login = 1;
+        Add<ShopManager>();
+        FirebaseRemoteConfig.finish();
+        Assert.True(gps.IsLoggedIn());
+        Assert.Equal(1, PlayerPrefs.GetInt("gpsLogin"));
+        Assert.Equal(1, PlayerPrefs.GetInt("gpsLoginSuccess"));
+        Assert.Same(FirebaseRemoteConfig.firebaseShopItemParameters, ShopManager.instance.bundles);
+        Assert.Same(board, ui.iconUpperBar.sprite);
+    }
+
+    [Fact]
+    public void LoginFollowsTheSavedFlags()
+    {
+        FirebaseRemoteConfig.gps_login = 1;
+        PlayerPrefs.SetInt("gpsLogin", 1);
+        gps.Login();
+        Assert.False(gps.IsLoggedIn());
+        PlayerPrefs.SetInt("gpsLoginSuccess", 1);
+        gps.Login();
+        Assert.True(gps.IsLoggedIn());
+    }
+
+    [Fact]
+    public void OfflineLogInShowsAPopupThatLeadsToReconnect()
+    {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        gps.LogIn(true);
+        Assert.True(menu.oneButtonPopup.activeSelf);
+        Assert.Equal("Check your internet connection", menu.oneButtonPopupText.text);
+        Assert.Equal("Back", menu.oneButtonPopupButtonText.text);
+        TouchCamera();
+        Button<Touchable>(300, 300, menu.gameObject, "OneButtonPopupPressed");
+        Tap(300, 300);
+        Assert.False(menu.oneButtonPopup.activeSelf);
+        Assert.True(reconnect.activeSelf);
+        Assert.False(gps.IsLoggedIn());
+    }
+
+    [Fact]
+    public void FailedSignInShowsReconnect()
+    {
+        PlayGamesPlatform.SignInFails = true;
+        gps.LogIn(true);
+        Assert.True(reconnect.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("gpsLoginSuccess", 5));
+        Assert.True(AnalyticsManager.exitEvent);
+    }
+
+    [Fact]
+    public void LogOutAndSignOutAreRemembered()
+    {
+        SignIn();
+        gps.LogOut();
+        Assert.False(gps.IsLoggedIn());
+        Assert.Equal(0, PlayerPrefs.GetInt("gpsLoginSuccess", 5));
+        PlayerPrefs.DeleteAll();
+        SignIn();
+        PlayGamesPlatform.Instance.SignOut();
+        Frames(1);
+        Assert.Equal(1, PlayerPrefs.GetInt("gpsLogin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("gpsLoginSuccess", 5));
+    }
+
+    [Fact]
+    public void ShowLeaderboardsFillsTheNineRows()
+    {
+        Players();
+        SignIn();
+        gps.ShowLeaderboards();
+        Assert.True(container.activeSelf);
+        Assert.False(loader.activeSelf);
+        Frames(2);
+        Assert.Equal(new[] { "ANN", "BOB", "MAX", "CYD", "NONE", "NONE", "NONE", "NONE", "NONE" }, Names());
+        Assert.Equal("50", rows[2].scoreText.text);
+        Assert.Equal("3", rows[2].rankText.text);
+        Assert.True(rows[2].selection.activeSelf);
+        Assert.False(rows[0].selection.activeSelf);
+        Assert.False(rows[4].avatar.gameObject.activeSelf);
+        Assert.Same(active, ((SpriteRenderer[])typeof(LeaderboardUI).GetField("_Pages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui))[1].sprite);
+        Frames(4);
+        Assert.NotNull(AvatarsCache.Instance.GetAvatar("ann"));
+        Assert.Same(AvatarsCache.Instance.GetAvatar("cyd"), rows[3].avatar.material.mainTexture);
+    }
+
+    [Fact]
+    public void LeaderboardWithoutAnswerTimesOut()
+    {
+        SignIn();
+        Frames(118);
+        Assert.False(timeout.activeSelf);
+        Frames(1);
+        Assert.True(timeout.activeSelf);
+        Assert.False(container.activeSelf);
+        ui.gameObject.SendMessage("Retry");
+        Assert.False(timeout.activeSelf);
+        Assert.True(loader.activeSelf);
+    }
+}
