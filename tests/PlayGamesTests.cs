@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using Xunit;
 
@@ -196,5 +197,113 @@ public class PlayGamesTests : GameTest
         ui.gameObject.SendMessage("Retry");
         Assert.False(timeout.activeSelf);
         Assert.True(loader.activeSelf);
+    }
+
+    [Fact]
+    public void PagingMovesBetweenThePages()
+    {
+        Players();
+        SignIn();
+        gps.UpdateBestOfWeek();
+        gps.NextLeaderboard();
+        Frames(1);
+        Assert.Equal(new[] { true, false, false }, tabs.Select(t => t.activeSelf));
+        gps.PreviousLeaderboard();
+        Frames(1);
+        Assert.Equal(new[] { false, false, true }, tabs.Select(t => t.activeSelf));
+        ui.gameObject.SendMessage("ShowCurrentWeek");
+        Frames(1);
+        Assert.Equal(new[] { false, true, false }, tabs.Select(t => t.activeSelf));
+        Assert.Equal(on, weekTabs[0].color);
+        Assert.Equal(weekTabs[0].transform.position.z + 2, selector.transform.position.z);
+    }
+
+    [Fact]
+    public void QuitSavesTheWeekAndTheResetCopiesItToLastWeek()
+    {
+        Players();
+        SignIn();
+        Engine.SendApplicationMessage("OnApplicationQuit");
+        Assert.Equal("ann;Ann;1;90_bob;Bob;2;70_player;Max;3;50_cyd;Cyd;4;10_", PlayerPrefs.GetString("currentWeek1"));
+        Assert.True(DateTime.Parse(PlayerPrefs.GetString("timeToReset")) > DateTime.Now);
+        ui.gameObject.SendMessage("ShowLastWeek");
+        Frames(2);
+        Assert.Equal(new[] { "NONE", "NONE", "NONE", "NONE", "NONE", "NONE", "NONE", "NONE", "NONE" }, Names());
+        PlayerPrefs.SetString("timeToReset", DateTime.Now.AddMinutes(-1).ToString());
+        ui.gameObject.SendMessage("ShowLastWeek");
+        Frames(2);
+        Assert.Equal(PlayerPrefs.GetString("currentWeek1"), PlayerPrefs.GetString("lastWeek1"));
+        Assert.Equal("BOB", rows[1].nameText.text);
+        Assert.Equal(on, weekTabs[1].color);
+    }
+
+    long PlayerScore(string board)
+    {
+        long value = -1;
+        PlayGamesPlatform.Instance.LoadScores(board, LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public, LeaderboardTimeSpan.Weekly, d => value = d.PlayerScore.value);
+        return value;
+    }
+
+    [Fact]
+    public void ScoresAchievementsAndNames()
+    {
+        Assert.Equal("You", gps.GetName());
+        Players();
+        PlayGamesPlatform.UserName = "Maximilian Speed";
+        SignIn();
+        Assert.Equal("Maximilian.", gps.GetName());
+        gps.AddScoreMultiplayer();
+        Assert.Equal(51, PlayerScore(Multiplayer));
+        gps.SetLeaderboard(GPSManager.LeaderboardType.Time, 120);
+        Assert.Equal(120, PlayerScore("LEADERBOARD_TIME_ID"));
+        Assert.NotEqual(string.Empty, PlayerPrefs.GetString("timeToReset"));
+        gps.SetAchevment(GPSManager.AchievmentType.Overtakes25Speed170);
+        Assert.Equal(100, PlayGamesPlatform.Achievements["ACHIEVEMENT_OVERTAKES25_SPEED170_ID"]);
+        gps.OpenAchievments();
+        Assert.Equal(1, PlayGamesPlatform.AchievementsShown);
+        Assert.Equal(123, GPSManager.CutString("ab123cd", 2, 5));
+        Assert.Equal(0, GPSManager.CutString("ab123cd", 0, 3));
+    }
+
+    [Fact]
+    public void PanelSlidesBlocksAndReconnects()
+    {
+        Assert.Same(login, ui.iconUpperBar.sprite);
+        Assert.True(reconnect.activeSelf);
+        ui.Show();
+        Assert.False(blocker.activeSelf);
+        Frames(8);
+        Assert.Equal(-51f, ui.transform.localPosition.y, 2);
+        menu.OpenSceneSelect();
+        ui.Show();
+        Assert.True(blocker.activeSelf);
+        Frames(8);
+        Assert.Equal(800f, ui.transform.localPosition.y, 2);
+        ui.ShowOnly();
+        Frames(8);
+        Assert.Equal(-51f, ui.transform.localPosition.y, 2);
+
+        Players();
+        gps.Login();
+        ui.gameObject.SendMessage("ReconnectToGPS");
+        Assert.True(container.activeSelf);
+        Assert.Same(board, ui.iconUpperBar.sprite);
+        ui.ShowPlayerProfile();
+        Assert.Equal("Max", profile.playerName.text);
+    }
+
+    [Fact]
+    public void AchievementsNeedConnectionThenSignIn()
+    {
+        gps.Login();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        ui.ShowAchievements();
+        Assert.True(menu.oneButtonPopup.activeSelf);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        ui.ShowAchievements();
+        Assert.True(gps.IsLoggedIn());
+        Assert.Equal(1, PlayGamesPlatform.AchievementsShown);
+        ui.ShowAchievements();
+        Assert.Equal(2, PlayGamesPlatform.AchievementsShown);
     }
 }
