@@ -15,7 +15,7 @@ public class CarCameraTests : GameTest
         car = Scene<PlayerCarControl>(c => { c.topSpeed = 100f; c.cameraHolder = Obj("CameraHolder").transform; });
         car.transform.position = new Vector3(50, 2, 0);
         shake = Add<ShakeCam>(car.cameraHolder.gameObject);
-        Scene<GameController>(g => { g.playerObj = car; Set(g, "_TimeGateController", Add<TimeGateController>()); Set(g, "_TimeGatesDistances", new float[0]); Set(g, "_FinishDistance", 1e6f); });
+        Race(car);
         var sounds = Add<SoundManager>();
         sounds.hornSound = Add<AudioSource>(Obj("Horn"));
         sounds.crashSound = Add<AudioSource>(Obj("Crash"));

@@ -123,6 +123,33 @@ public abstract class GameTest : IDisposable
         Release();
     }
 
+    // A race with no time gates unless given.
+    protected static GameController Race(PlayerCarControl car, float finish = 1e6f, float[] gates = null, float[] bonuses = null)
+    {
+        return Scene<GameController>(g =>
+        {
+            g.playerObj = car;
+            Set(g, "_TimeGateController", Add<TimeGateController>());
+            Set(g, "_FinishDistance", finish);
+            Set(g, "_TimeGatesDistances", gates ?? new float[0]);
+            Set(g, "_TimeGateBonuses", bonuses ?? new float[0]);
+        });
+    }
+
+    protected static MenuController Menu()
+    {
+        return Scene<MenuController>(m =>
+        {
+            m.paneMainMenu = Obj("MainMenu");
+            m.paneFreeRide = Obj("FreeRide");
+            m.paneSceneSelect = Obj("SceneSelect");
+            m.paneGarage = Obj("Garage");
+            m.oneButtonPopup = Obj("Popup", null, false);
+            m.oneButtonPopupText = Text("PopupText", m.oneButtonPopup);
+            m.oneButtonPopupButtonText = Text("PopupButton", m.oneButtonPopup);
+        });
+    }
+
     protected static TextMesh Text(string name = "Text", GameObject parent = null)
     {
         return Add<TextMesh>(Obj(name, parent));

@@ -27,16 +27,7 @@ public class PlayGamesTests : GameTest
         Add<TimeManager>();
         Add<AvatarsCache>();
         gps = Add<GPSManager>();
-        menu = Scene<MenuController>(m =>
-        {
-            m.paneMainMenu = Obj("MainMenu");
-            m.paneFreeRide = Obj("FreeRide");
-            m.paneSceneSelect = Obj("SceneSelect");
-            m.paneGarage = Obj("Garage");
-            m.oneButtonPopup = Obj("Popup", null, false);
-            m.oneButtonPopupText = Text("PopupText", m.oneButtonPopup);
-            m.oneButtonPopupButtonText = Text("PopupButton", m.oneButtonPopup);
-        });
+        menu = Menu();
         ui = Scene<LeaderboardUI>(l =>
         {
             container = Obj("Container");
