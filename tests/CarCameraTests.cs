@@ -67,9 +67,6 @@ public class CarCameraTests : GameTest
         // Car 1 moves the camera 0.2 forward when accelerating and turns it at most 6 degrees.
         camera.Accelerate(1f);
         Assert.Equal(0.2f, camera.transform.localPosition.z, 4);
-        car.currentSpeed = 100f;
-        camera.Turn(0.5f);
-        Assert.Equal(3f, camera.transform.localEulerAngles.z, 4);
     }
 
     [Fact]

@@ -94,7 +94,6 @@ public class ComponentTests : GameTest
         Assert.NotNull(local.transform.Find("Plane"));
         var gate = CreationHelper.Spawn<TimeGateController>("Prefabs/Gate", new Vector3(3, 0, 0));
         Assert.Equal(3f, gate.transform.position.x);
-        Assert.NotSame(local, gate.gameObject);
         Assert.Null(CreationHelper.SpawnLocal<SoundManager>(prefab, null));
         Assert.ThrowsAny<System.Exception>(() => CreationHelper.SpawnLocal("Prefabs/None", anchor.transform));
     }

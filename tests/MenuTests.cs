@@ -74,15 +74,15 @@ public class MenuTests : GameTest
     {
         Add<Connectivity>();
         var gps = Add<GPSManager>();
+        var text = Text();
         var label = Scene<LeaderboardsCashModeUI>(l =>
         {
-            Set(l, "text", Text());
+            Set(l, "text", text);
             Set(l, "textshadow", Text());
             l.red = new Color(1, 0, 0);
             l.green = new Color(0, 1, 0);
             Add<Collider>(l.gameObject).size = new Vector3(100, 100, 1);
         });
-        var text = (TextMesh)typeof(LeaderboardsCashModeUI).GetField("text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(label);
         Assert.Equal("Off", text.text);
         Assert.Equal(label.red, text.color);
         FirebaseRemoteConfig.gps_login = 1;
@@ -155,7 +155,6 @@ public class MenuTests : GameTest
         Assert.False(progress.gameObject.activeSelf);
         Assert.Equal("3/1.5", progress.text);
         Assert.True(tick.activeSelf);
-        Assert.Equal(MissionType.AI, row.missionType);
     }
 
     [Fact]

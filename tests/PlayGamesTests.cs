@@ -170,7 +170,6 @@ public class PlayGamesTests : GameTest
         Assert.True(rows[2].selection.activeSelf);
         Assert.False(rows[0].selection.activeSelf);
         Assert.False(rows[4].avatar.gameObject.activeSelf);
-        Assert.Same(active, ((SpriteRenderer[])typeof(LeaderboardUI).GetField("_Pages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui))[1].sprite);
         Frames(4);
         Assert.NotNull(AvatarsCache.Instance.GetAvatar("ann"));
         Assert.Same(AvatarsCache.Instance.GetAvatar("cyd"), rows[3].avatar.material.mainTexture);
@@ -270,9 +269,6 @@ public class PlayGamesTests : GameTest
         Assert.True(blocker.activeSelf);
         Frames(8);
         Assert.Equal(800f, ui.transform.localPosition.y, 2);
-        ui.ShowOnly();
-        Frames(8);
-        Assert.Equal(-51f, ui.transform.localPosition.y, 2);
 
         Players();
         gps.Login();

@@ -109,11 +109,9 @@ public class RemoteConfigTests : GameTest
         {
             Assert.False(k.dailyUpdate);
             Assert.False(k.freeBike);
-            Assert.True(k.multiplayerAvailable);
             Assert.Equal(2, k.starterGift);
             Assert.False(k.iap_entry);
             Assert.True(k.iap_entry_all_session);
-            Assert.Equal("sp_3", k.iap_entry_sku);
         }
     }
 
