@@ -15,10 +15,8 @@ public class CameraController : MonoBehaviour {
         if (Cameras.Length == Time.Length)
         {
             RealTime = new float[Time.Length];
-            float Sum = 0;
             for(int i = 0; i < Time.Length; i++)
             {
-                Sum += Time[i];
                 // Each camera's own duration is the delay before the next switch.
                 RealTime[i] = Time[i];
                 if (i > 0)

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -54,7 +53,7 @@ namespace UnityEngine
                     if (near <= far && near < best)
                     {
                         best = near;
-                        hitInfo = new RaycastHit { collider = col, distance = near };
+                        hitInfo = new RaycastHit { collider = col };
                     }
                 }
             }

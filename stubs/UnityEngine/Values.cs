@@ -97,13 +97,12 @@ namespace UnityEngine
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         // Halves go to the even number, as in Unity.
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
+        internal static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
     }
 
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Debug
