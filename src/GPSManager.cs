@@ -427,13 +427,11 @@ public class GPSManager : MonoBehaviour {
 			return;
 
 		currenLeaderboardIndex++;
-		// Forward paging wraps after page 1, while backward paging wraps to 2, so the two
-		// directions cover different page ranges.
-		if (currenLeaderboardIndex > 1) {
+		if (currenLeaderboardIndex > 2) {
 			currenLeaderboardIndex = 0;
 		}
 		if (_IsCurrentWeekShown) {
-			ShowLeaderboards (LeaderboardType.Multiplayer);
+			ShowLeaderboards (LeaderboardType.Current);
 		} else {
 			RetrieveLeaderboards (LeaderboardType.Current);
 		}
@@ -451,7 +449,7 @@ public class GPSManager : MonoBehaviour {
 		}
 
 		if (_IsCurrentWeekShown) {
-			ShowLeaderboards (LeaderboardType.Multiplayer);
+			ShowLeaderboards (LeaderboardType.Current);
 		} else {
 			RetrieveLeaderboards (LeaderboardType.Current);
 		}

@@ -96,7 +96,7 @@ public class MultiTouchManager : MonoBehaviour {
         tempObjectList.Clear();
 
         // An object is released once no current touch ray hits an object with its name, whichever
-        // finger is on it.
+        // finger is on it; one that may move outside is kept while its own finger is down.
         for (int i = 0; i < pressedObjectList.Count; i++) {
             MultiTouch mt = (MultiTouch)pressedObjectList[i];
             if (mt == null || !mt.touchObject)
@@ -104,6 +104,10 @@ public class MultiTouchManager : MonoBehaviour {
             string mtName = mt.touchObject.name;
             bool found = false;
             for (int j = 0; j < Input.touches.Length; j++) {
+                if (mt.touchObject.canMoveOutside && Input.touches[j].fingerId == mt.fingerId) {
+                    found = true;
+                    break;
+                }
                 Ray touchRay = interfaceCamera.ScreenPointToRay(Input.touches[j].position);
                 if (Physics.Raycast(touchRay, out hit, 300f, 1 << gameObject.layer)) {
                     if (mtName == hit.transform.gameObject.name) {

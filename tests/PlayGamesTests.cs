@@ -189,23 +189,27 @@ public class PlayGamesTests : GameTest
         Assert.True(loader.activeSelf);
     }
 
+    int Page(Action paging)
+    {
+        paging();
+        Frames(2);
+        return Array.FindIndex(tabs, t => t.activeSelf);
+    }
+
     [Fact]
     public void PagingMovesBetweenThePages()
     {
         Players();
+        PlayGamesPlatform.AddScore("LEADERBOARD_TIME_ID", "dan", "Dan", 30);
         SignIn();
         gps.UpdateBestOfWeek();
-        gps.NextLeaderboard();
-        Frames(1);
-        Assert.Equal(new[] { true, false, false }, tabs.Select(t => t.activeSelf));
-        gps.PreviousLeaderboard();
-        Frames(1);
-        Assert.Equal(new[] { false, false, true }, tabs.Select(t => t.activeSelf));
-        ui.gameObject.SendMessage("ShowCurrentWeek");
-        Frames(1);
-        Assert.Equal(new[] { false, true, false }, tabs.Select(t => t.activeSelf));
+        Action next = gps.NextLeaderboard, previous = gps.PreviousLeaderboard;
+        Assert.Equal(new[] { 2, 0, 1, 0, 2 }, new[] { next, next, next, previous, previous }.Select(Page));
+        Assert.Equal(1, Page(() => ui.gameObject.SendMessage("ShowCurrentWeek")));
         Assert.Equal(on, weekTabs[0].color);
         Assert.Equal(weekTabs[0].transform.position.z + 2, selector.transform.position.z);
+        Assert.Equal(2, Page(next));
+        Assert.Equal("DAN", rows[0].nameText.text);
     }
 
     [Fact]

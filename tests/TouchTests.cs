@@ -21,10 +21,12 @@ public class TouchTests : GameTest
         Assert.False(popup.activeSelf);
     }
 
-    static void TwoFingers(Vector2 first, TouchPhase phase, Vector2 second)
+    class Recorder : Multitouchable
     {
-        Input.touches = new[] { new Touch { fingerId = 1, position = first, phase = phase }, new Touch { fingerId = 2, position = second } };
-        Frames(1);
+        public bool? moved;
+        public Vector3? dragged;
+        public override void OnTouchDrag(Vector3 touchPos) { dragged = touchPos; }
+        public override void OnTouchUp(bool moved = false) { this.moved = moved; }
     }
 
     [Fact]
@@ -32,21 +34,17 @@ public class TouchTests : GameTest
     {
         TouchCamera();
         var button = Button<Touchable>(100, 100);
-        var on = new Vector2(100, 100);
-        TwoFingers(on, TouchPhase.Began, on);
-        TwoFingers(new Vector2(600, 600), TouchPhase.Moved, on);
+        Touch(100, 100);
+        Touch(600, 600, TouchPhase.Moved);
         Assert.False(button.isPressed);
+        var recorder = Button<Recorder>(300, 100);
+        recorder.canMoveOutside = true;
+        Touch(300, 100);
+        Touch(600, 600, TouchPhase.Moved);
+        Assert.Equal(600f, recorder.dragged.Value.x);
+        Assert.Null(recorder.moved);
         Release();
-        button.canMoveOutside = true;
-        TwoFingers(on, TouchPhase.Began, on);
-        TwoFingers(new Vector2(600, 600), TouchPhase.Moved, on);
-        Assert.True(button.isPressed);
-    }
-
-    class Recorder : Multitouchable
-    {
-        public bool? moved;
-        public override void OnTouchUp(bool moved = false) { this.moved = moved; }
+        Assert.NotNull(recorder.moved);
     }
 
     [Fact]
