@@ -94,6 +94,22 @@ public class CarCameraTests : GameTest
         camera.Turn(-1f);
         Assert.Equal(360f - 3f, camera.transform.localEulerAngles.z, 3);
         Assert.Equal(-0.15f, camera.transform.localPosition.x, 4);
+        Frames(1);
+        var holder = car.cameraHolder;
+        Assert.NotEqual(0f, holder.localPosition.x);
+        Within(holder.localPosition, 0.075f);
+        Within(holder.localEulerAngles, 2.5f);
+        camera.Crash(CarCamera.CrashDirection.Crash_Left);
+        Frames(1);
+        Within(holder.localPosition, 0f);
+        Within(holder.localEulerAngles, 0f);
+    }
+
+    // Each axis, read as an angle around 0, lies within the range.
+    static void Within(Vector3 v, float range)
+    {
+        foreach (var axis in new[] { v.x, v.y, v.z })
+            Assert.InRange((axis + 540f) % 360f - 180f, -range, range);
     }
 
     [Fact]

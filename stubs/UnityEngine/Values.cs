@@ -1,5 +1,6 @@
-// Plain stand-in for the Unity engine: the value types, math, time, log, screen and application
-// settings that the game's scripts use. Screen size and reachability are set by the host.
+// Plain stand-in for the Unity engine: the value types, math, random numbers, time, log, screen
+// and application settings that the game's scripts use. Screen size and reachability are set by
+// the host.
 using System;
 
 namespace UnityEngine
@@ -97,6 +98,16 @@ namespace UnityEngine
         // Halves go to the even number, as in Unity.
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         internal static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
+    }
+
+    public static class Random
+    {
+        static readonly System.Random generator = new System.Random();
+
+        public static float Range(float min, float max)
+        {
+            return min + (float)generator.NextDouble() * (max - min);
+        }
     }
 
     public static class Time
