@@ -69,9 +69,10 @@ class Program
             if (fetched)
             {
                 fetched = false;
-                Console.WriteLine("Remote config fetched (session {0}): skip_stage_cost {1}, summary_ads_soft {2}, traffic {3}/{4}/{5}, boundary {6}, gps_login {7}, max_bonus_life_amount {8}",
+                Console.WriteLine("Remote config fetch {9} (session {0}): skip_stage_cost {1}, summary_ads_soft {2}, traffic {3}/{4}/{5}, boundary {6}, gps_login {7}, max_bonus_life_amount {8}",
                     Global.SessionsCount, FirebaseRemoteConfig.skip_stage_cost, FirebaseRemoteConfig.summary_ads_soft, FirebaseRemoteConfig.z1, FirebaseRemoteConfig.z2, FirebaseRemoteConfig.z3,
-                    FirebaseRemoteConfig.boundary, FirebaseRemoteConfig.gps_login, FirebaseRemoteConfig.max_bonus_life_amount);
+                    FirebaseRemoteConfig.boundary, FirebaseRemoteConfig.gps_login, FirebaseRemoteConfig.max_bonus_life_amount,
+                    Firebase.RemoteConfig.FirebaseRemoteConfig.Info.LastFetchStatus);
                 Console.WriteLine("  rubber banding {0}, shop offers {1}, signed in to Play Games as {2}",
                     string.Join("/", InGameTSVManager.instance.rubberBandingStages), ShopControllerNew.SpecialOffersAvailable(), GPSManager.instance.GetName());
             }

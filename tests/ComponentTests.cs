@@ -94,7 +94,11 @@ public class ComponentTests : GameTest
         Assert.NotNull(local.transform.Find("Plane"));
         var gate = CreationHelper.Spawn<TimeGateController>("Prefabs/Gate", new Vector3(3, 0, 0));
         Assert.Equal(3f, gate.transform.position.x);
-        Assert.Null(CreationHelper.SpawnLocal<SoundManager>(prefab, null));
+        var destroyed = anchor.transform;
+        GameObject.Destroy(anchor);
+        var top = CreationHelper.SpawnLocal<TimeGateController>(prefab, destroyed, new Vector3(5, 0, 0));
+        Assert.True(top.gameObject.activeInHierarchy);
+        Assert.Equal(5f, top.transform.position.x);
         Assert.ThrowsAny<System.Exception>(() => CreationHelper.SpawnLocal("Prefabs/None", anchor.transform));
     }
 

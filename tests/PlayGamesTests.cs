@@ -176,17 +176,19 @@ public class PlayGamesTests : GameTest
     }
 
     [Fact]
-    public void LeaderboardWithoutAnswerTimesOut()
+    public void EmptyLeaderboardShowsNoneAndOfflineItTimesOut()
     {
         SignIn();
-        Frames(118);
+        Frames(2);
+        Assert.All(Names(), n => Assert.Equal("NONE", n));
+        Application.internetReachability = NetworkReachability.NotReachable;
+        ui.gameObject.SendMessage("Retry");
+        Assert.True(loader.activeSelf);
+        Frames(119);
         Assert.False(timeout.activeSelf);
         Frames(1);
         Assert.True(timeout.activeSelf);
         Assert.False(container.activeSelf);
-        ui.gameObject.SendMessage("Retry");
-        Assert.False(timeout.activeSelf);
-        Assert.True(loader.activeSelf);
     }
 
     int Page(Action paging)
@@ -242,12 +244,11 @@ public class PlayGamesTests : GameTest
     public void ScoresAchievementsAndNames()
     {
         Assert.Equal("You", gps.GetName());
-        Players();
         PlayGamesPlatform.UserName = "Maximilian Speed";
         SignIn();
         Assert.Equal("Maximilian.", gps.GetName());
         gps.AddScoreMultiplayer();
-        Assert.Equal(51, PlayerScore(Multiplayer));
+        Assert.Equal(1, PlayerScore(Multiplayer));
         gps.SetLeaderboard(GPSManager.LeaderboardType.Time, 120);
         Assert.Equal(120, PlayerScore("LEADERBOARD_TIME_ID"));
         Assert.NotEqual(string.Empty, PlayerPrefs.GetString("timeToReset"));

@@ -1,6 +1,7 @@
 // Plain stand-in for Google Play Games (sign-in, leaderboards, achievements), not the real service.
 // The local user signs in unless the host sets SignInFails; scores reported through Social are
 // kept per leaderboard in memory, and the host may add other players' scores with AddScore.
+// Scores load for a signed-in user, empty boards too; signed out or offline they answer not valid.
 // Callbacks are called at once.
 using System;
 using System.Collections.Generic;
@@ -66,12 +67,14 @@ namespace GooglePlayGames
         {
             var data = new LeaderboardScoreData();
             Dictionary<string, long> board;
-            // Not valid while signed out, or for a leaderboard that holds no score yet.
-            if (!user.authenticated || !boards.TryGetValue(leaderboardId, out board))
+            // Not valid while signed out or offline: the request can't be made.
+            if (!user.authenticated || Application.internetReachability == NetworkReachability.NotReachable)
             {
                 callback(data);
                 return;
             }
+            if (!boards.TryGetValue(leaderboardId, out board))
+                board = new Dictionary<string, long>();
             var ranked = board.OrderByDescending(p => p.Value).Select((p, i) => new Score(p.Key, i + 1, p.Value)).ToList();
             int own = ranked.FindIndex(s => s.userID == UserId);
             int first = 0;

@@ -20,6 +20,27 @@ namespace UnityEngine
             return !ReferenceEquals(o, null) && !o.destroyed;
         }
 
+        // A destroyed object equals null, as in Unity.
+        public static bool operator ==(Object x, Object y)
+        {
+            return !x || !y ? !x && !y : ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !(x == y);
+        }
+
+        public override bool Equals(object other)
+        {
+            return base.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj);
