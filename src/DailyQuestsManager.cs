@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Today's daily mission, picked by the day of the week from the daily_quests table.
@@ -13,14 +12,8 @@ public static class DailyQuestsManager
 
     public static DailyQuestMissionInfo GetDailyQuestMissionInfo()
     {
-        var lines = Resources.Load<TextAsset>("daily_quests").text.Split('\n');
         string today = ((int)DateTime.Today.DayOfWeek).ToString();
-        foreach (var line in lines)
-        {
-            var row = line.TrimEnd('\r').Split('\t');
-            if (row[0] == today)
-                return new DailyQuestMissionInfo { carId = row[1] };
-        }
-        return null;
+        var row = InGameTSVManager.Read("daily_quests").Find(r => r[0] == today);
+        return row == null ? null : new DailyQuestMissionInfo { carId = row[1] };
     }
 }

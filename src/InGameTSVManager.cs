@@ -23,7 +23,7 @@ public class InGameTSVManager : MonoBehaviour
     }
 
     // Skips the first line, which names the columns.
-    static List<string[]> Read(string path)
+    public static List<string[]> Read(string path)
     {
         var rows = new List<string[]>();
         var lines = Resources.Load<TextAsset>(path).text.Split('\n');
