@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using UnityEngine;
 using Firebase;
@@ -97,8 +98,8 @@ public class FirebaseRemoteConfig : MonoBehaviour
 
     public static bool init = false;
     /// <summary>
-    /// Invoked once per fetch attempt on every path, including dependency failure. It may run on a
-    /// Firebase task thread rather than the main thread.
+    /// Invoked once per fetch attempt on every path, including dependency failure, on the main
+    /// thread.
     /// </summary>
     public static Action finish;
 
@@ -204,7 +205,7 @@ public class FirebaseRemoteConfig : MonoBehaviour
                 // A zero cache expiry requests fresh values on every launch instead of reusing
                 // cached ones.
                 Task fetchTask = Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
-                fetchTask.ContinueWith(FetchComplete);
+                fetchTask.ContinueWith(FetchComplete, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {
@@ -212,7 +213,7 @@ public class FirebaseRemoteConfig : MonoBehaviour
                   "Could not resolve all Firebase dependencies: {0}", dependencyStatus));
                 FinishAction();
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     /// <summary>
@@ -248,6 +249,7 @@ public class FirebaseRemoteConfig : MonoBehaviour
 
 
             }
+            www.Dispose();
 
         }
         yield return null;
@@ -272,8 +274,7 @@ public class FirebaseRemoteConfig : MonoBehaviour
 
 
                     string stages_url = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("stage_obj_json").StringValue;
-                    // StartCoroutine needs the main thread; if this callback runs elsewhere, the
-                    // empty catch swallows the exception and no stage data downloads.
+                    // StartCoroutine needs the main thread, where the fetch's continuations run.
                     StartCoroutine("DownloadStageConfig", stages_url);
 
                 }
@@ -289,14 +290,14 @@ public class FirebaseRemoteConfig : MonoBehaviour
                     ShopManager.instance.InitFirebaseShopBundle(firebaseShopItemParameters);
 
                 }
-                catch
+                catch (Exception e)
                 {
-
+                    Debug.Log(TAG + "Shop bundle not initialised: " + e.Message);
                 }
 
                 // TryParse writes 0 to its out field when parsing fails, so a missing or malformed
                 // value sets these fields to 0 instead of keeping their defaults.
-                float.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("summary_ads_soft").StringValue, out summary_ads_soft);
+                float.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("summary_ads_soft").StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out summary_ads_soft);
                 rubber_banding_stages = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("rubber_banding_stages").StringValue;
                 InGameTSVManager.instance.LoadRubberBandingDataFirebase(rubber_banding_stages);
                 int.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("default_steering").StringValue, out default_steering);
@@ -306,12 +307,12 @@ public class FirebaseRemoteConfig : MonoBehaviour
                 int.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("tut_multi_fixed").StringValue, out tut_multi_fixed);
                 int.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("summary_ads_amount").StringValue, out summary_ads_amount);
                 int.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("lvlup_ads_amount").StringValue, out lvlup_ads_amount);
-                float.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("first_moto_slow").StringValue, out first_moto_slow);
+                float.TryParse(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("first_moto_slow").StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out first_moto_slow);
                 traffic_diff = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("traffic_diff").StringValue;
                 // Example: "0.1;0.15;0.25" sets z1=0.1, z2=0.15, z3=0.25. A failed TryParse still
                 // overwrites its z field with 0, and traffic_diff_ready stays false.
                 string[] z_values = traffic_diff.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                if (z_values.Length == 3 && float.TryParse(z_values[0], out z1) && float.TryParse(z_values[1], out z2) && float.TryParse(z_values[2], out z3))
+                if (z_values.Length == 3 && float.TryParse(z_values[0], NumberStyles.Float, CultureInfo.InvariantCulture, out z1) && float.TryParse(z_values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out z2) && float.TryParse(z_values[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z3))
                 {
  
                     traffic_diff_ready = true;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine.SocialPlatforms;
@@ -271,8 +272,10 @@ public class GPSManager : MonoBehaviour {
 			userIDs [i] = usersScores [i].ID;
 		}
 		Social.LoadUsers (userIDs, (users) => {
+			// Players whose profile did not come back (deleted or hidden) are left out, so each
+			// remaining score has its profile.
+			usersScores.RemoveAll (s => !users.Any (u => u.id == s.ID));
 			for(int i = 0; i < usersScores.Count; i++){
-				// First throws if a requested user is missing from the returned profiles.
 				IUserProfile user = users.First(u => u.id == usersScores[i].ID);
 				usersScores[i].Name = user.userName;
 
@@ -311,9 +314,9 @@ public class GPSManager : MonoBehaviour {
 		for (int i = 0; i < usersScores.Count; i++) {
 			UserScore score = usersScores [i];
 			// Entries are stored as id;name;rank;score, separated by underscores, which
-			// RetrieveLeaderboard splits back apart; a name holding ';' or '_' would misalign the
-			// fields.
-			userScoresPref += string.Format( "{0};{1};{2};{3}_", score.ID, score.Name, score.Rank, score.Score);
+			// RetrieveLeaderboard splits back apart; '%', ';' and '_' in a name are percent-escaped
+			// so the fields stay aligned.
+			userScoresPref += string.Format( "{0};{1};{2};{3}_", score.ID, score.Name.Replace ("%", "%25").Replace (";", "%3B").Replace ("_", "%5F"), score.Rank, score.Score);
 		}
 		// The index can be 0..2, the size of currentScores.
 		currentScores [currenLeaderboardIndex] = userScoresPref;
@@ -545,7 +548,7 @@ public class GPSManager : MonoBehaviour {
 			int userInfoSize = userInfo.Length;
 			// Missing fields fall back to empty strings or 0; non-numeric rank or score text makes
 			// int.Parse throw.
-			usersScores.Add (new UserScore (userInfoSize > 0 ? userInfo[0] : string.Empty, userInfoSize > 1 ? userInfo [1] : string.Empty, userInfoSize > 2 ? int.Parse (userInfo [2]) : 0, userInfoSize > 3 ? int.Parse (userInfo [3]) : 0));
+			usersScores.Add (new UserScore (userInfoSize > 0 ? userInfo[0] : string.Empty, userInfoSize > 1 ? Uri.UnescapeDataString (userInfo [1]) : string.Empty, userInfoSize > 2 ? int.Parse (userInfo [2]) : 0, userInfoSize > 3 ? int.Parse (userInfo [3]) : 0));
 		}
 		for (int i = 0; i < usersScores.Count; i++) {
 			UserScore score = usersScores [i];
@@ -576,9 +579,9 @@ public class GPSManager : MonoBehaviour {
 		string resetTimeKey = "timeToReset";
 		DateTime resetDateTime;
 		DateTime defaultDateTime = DateTime.MinValue;
-		// The reset time is stored as culture-formatted text and must parse back with the same
-		// culture settings.
-		resetDateTime = DateTime.Parse (PlayerPrefs.GetString (resetTimeKey, defaultDateTime.ToString ()));
+		// The reset time is stored as invariant-culture text, whatever the device's language; text
+		// that does not parse counts as no reset time.
+		DateTime.TryParse (PlayerPrefs.GetString (resetTimeKey, defaultDateTime.ToString (CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture, DateTimeStyles.None, out resetDateTime);
 
 		// Once the stored reset time has passed, this week's saved scores are copied into the
 		// last-week slots.
@@ -602,7 +605,7 @@ public class GPSManager : MonoBehaviour {
 		string resetTimeKey = "timeToReset";
 		DateTime resetDateTime;
 		DateTime defaultDateTime = DateTime.MinValue;
-		resetDateTime = DateTime.Parse (PlayerPrefs.GetString (resetTimeKey, defaultDateTime.ToString ()));
+		DateTime.TryParse (PlayerPrefs.GetString (resetTimeKey, defaultDateTime.ToString (CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture, DateTimeStyles.None, out resetDateTime);
 
 		if (resetDateTime > DateTime.MinValue && DateTime.Now > resetDateTime) {
 			for (int i = 0; i < 3; i++) {
@@ -617,7 +620,7 @@ public class GPSManager : MonoBehaviour {
 			PlayerPrefs.SetString ("currentWeek" + i, currentScores [i]);
 		}
 		// Resets the timer, since this leaderboard was updated, will be saved on pause or close
-		PlayerPrefs.SetString ("timeToReset", (DateTime.Now.Add (TimeManager.instance.TimeToReset)).ToString());
+		PlayerPrefs.SetString ("timeToReset", (DateTime.Now.Add (TimeManager.instance.TimeToReset)).ToString(CultureInfo.InvariantCulture));
 	}
 
 	public void SetAchevment(AchievmentType type)

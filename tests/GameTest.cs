@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -15,6 +16,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", null);
         Reload(typeof(GameController).Assembly, ns => true);
         Reload(typeof(Engine).Assembly, ns => ns.StartsWith("Firebase") || ns.StartsWith("GooglePlayGames"));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
@@ -71,7 +72,7 @@ public class PlayGamesTests : GameTest
     void Players()
     {
         PlayGamesPlatform.AddScore(Multiplayer, "ann", "Ann", 90);
-        PlayGamesPlatform.AddScore(Multiplayer, "bob", "Bob", 70);
+        PlayGamesPlatform.AddScore(Multiplayer, "bob", "B_ob", 70);
         PlayGamesPlatform.AddScore(Multiplayer, "cyd", "Cyd", 10);
         PlayGamesPlatform.AddScore(Multiplayer, "player", "Max", 50);
     }
@@ -159,12 +160,13 @@ public class PlayGamesTests : GameTest
     public void ShowLeaderboardsFillsTheNineRows()
     {
         Players();
+        PlayGamesPlatform.AddScore(Multiplayer, "eve", null, 20);
         SignIn();
         gps.ShowLeaderboards();
         Assert.True(container.activeSelf);
         Assert.False(loader.activeSelf);
         Frames(2);
-        Assert.Equal(new[] { "ANN", "BOB", "MAX", "CYD", "NONE", "NONE", "NONE", "NONE", "NONE" }, Names());
+        Assert.Equal(new[] { "ANN", "B_OB", "MAX", "CYD", "NONE", "NONE", "NONE", "NONE", "NONE" }, Names());
         Assert.Equal("50", rows[2].scoreText.text);
         Assert.Equal("3", rows[2].rankText.text);
         Assert.True(rows[2].selection.activeSelf);
@@ -219,8 +221,10 @@ public class PlayGamesTests : GameTest
     {
         Players();
         SignIn();
+        CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
         Engine.SendApplicationMessage("OnApplicationQuit");
-        Assert.Equal("ann;Ann;1;90_bob;Bob;2;70_player;Max;3;50_cyd;Cyd;4;10_", PlayerPrefs.GetString("currentWeek1"));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        Assert.Equal("ann;Ann;1;90_bob;B%5Fob;2;70_player;Max;3;50_cyd;Cyd;4;10_", PlayerPrefs.GetString("currentWeek1"));
         Assert.True(DateTime.Parse(PlayerPrefs.GetString("timeToReset")) > DateTime.Now);
         ui.gameObject.SendMessage("ShowLastWeek");
         Frames(2);
@@ -229,7 +233,7 @@ public class PlayGamesTests : GameTest
         ui.gameObject.SendMessage("ShowLastWeek");
         Frames(2);
         Assert.Equal(PlayerPrefs.GetString("currentWeek1"), PlayerPrefs.GetString("lastWeek1"));
-        Assert.Equal("BOB", rows[1].nameText.text);
+        Assert.Equal("B_OB", rows[1].nameText.text);
         Assert.Equal(on, weekTabs[1].color);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -10,7 +11,8 @@ public class RemoteConfigTests : GameTest
     int finishes;
     int gpsLoginAtFinish = -1;
 
-    // Builds the scene, starts the fetch one frame after Start and waits for finish.
+    // Builds the scene, starts the fetch one frame after Start and runs frames until finish, which
+    // comes back on the main thread.
     void Fetch(string json)
     {
         if (json != null)
@@ -19,27 +21,28 @@ public class RemoteConfigTests : GameTest
             File.WriteAllText(file, json);
             Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", file);
         }
-        var done = new SemaphoreSlim(0);
         FirebaseRemoteConfig.finish += () =>
         {
             gpsLoginAtFinish = FirebaseRemoteConfig.gps_login;
-            Interlocked.Increment(ref finishes);
-            done.Release();
+            finishes++;
         };
         Add<Connectivity>();
         Add<InGameTSVManager>();
         Add<ShopManager>();
         Add<FirebaseRemoteConfig>();
         Frames(1);
-        Assert.Equal(0, done.CurrentCount + finishes);
-        Frames(1);
-        Assert.True(done.Wait(5000));
-        Thread.Sleep(100);
+        Assert.Equal(0, finishes);
+        for (int i = 0; i < 250 && finishes == 0; i++)
+        {
+            Thread.Sleep(20);
+            Frames(1);
+        }
     }
 
     [Fact]
     public void FetchSetsValuesAndHandsThemOn()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
         string stages = Path.GetTempFileName();
         File.WriteAllText(stages, "{\"stage\":[{\"id_stage\":7,\"nearMissRequired\":4}]}");
         Fetch("{\"skip_stage_cost\":50,\"summary_ads_soft\":\"4.5\",\"gps_login\":1,\"traffic_diff\":\"0.2;0.3;0.4\"," +

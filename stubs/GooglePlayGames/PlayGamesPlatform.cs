@@ -1,6 +1,7 @@
 // Plain stand-in for Google Play Games (sign-in, leaderboards, achievements), not the real service.
 // The local user signs in unless the host sets SignInFails; scores reported through Social are
-// kept per leaderboard in memory, and the host may add other players' scores with AddScore.
+// kept per leaderboard in memory, and the host may add other players' scores with AddScore (with no
+// name, a player whose profile LoadUsers does not answer, as a deleted or hidden one).
 // Scores load for a signed-in user, empty boards too; signed out or offline they answer not valid.
 // Callbacks are called at once.
 using System;
@@ -51,7 +52,8 @@ namespace GooglePlayGames
             if (!boards.ContainsKey(board))
                 boards[board] = new Dictionary<string, long>();
             boards[board][userId] = value;
-            names[userId] = userName;
+            if (userName != null)
+                names[userId] = userName;
         }
 
         public ILocalUser localUser { get { return user; } }

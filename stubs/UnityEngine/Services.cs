@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -19,6 +20,7 @@ namespace UnityEngine
         {
             get
             {
+                Engine.MainThreadOnly("PlayerPrefs");
                 if (data == null)
                 {
                     data = new Dictionary<string, object>();
@@ -96,16 +98,23 @@ namespace UnityEngine
         }
     }
 
-    // Downloads for real, http(s) and file URLs.
-    public class WWW
+    // Downloads for real, http(s) and file URLs; Dispose cancels a download still running.
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
+        readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task<string> download;
 
         public WWW(string url)
         {
             var uri = new Uri(url);
-            download = uri.IsFile ? File.ReadAllTextAsync(uri.LocalPath) : client.GetStringAsync(uri);
+            download = uri.IsFile ? File.ReadAllTextAsync(uri.LocalPath, cancel.Token) : client.GetStringAsync(uri, cancel.Token);
+        }
+
+        public void Dispose()
+        {
+            cancel.Cancel();
+            cancel.Dispose();
         }
 
         public bool isDone { get { return download.IsCompleted; } }
