@@ -8,17 +8,17 @@ public class InternetIcon : MonoBehaviour {
     {
         // Icon state is set at once on enable, since no network event may come until the
         // connection changes.
-        NewtorkStateChange(Connectivity.Instance.IsInternetConnected());
-        Connectivity.networkStateChange += NewtorkStateChange;
+        NetworkStateChange(Connectivity.Instance.IsInternetConnected());
+        Connectivity.networkStateChange += NetworkStateChange;
     }
 
     void OnDisable()
     {
         // Unsubscribing keeps the static event from calling a disabled or destroyed icon.
-        Connectivity.networkStateChange -= NewtorkStateChange;
+        Connectivity.networkStateChange -= NetworkStateChange;
     }
 
-    public void NewtorkStateChange(bool result)
+    public void NetworkStateChange(bool result)
     {
         icon.SetActive(!result);
     }
