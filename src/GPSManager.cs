@@ -162,7 +162,7 @@ public class GPSManager : MonoBehaviour {
 	}
 
 	// The index of the leader board pages, stored so it doesn't get lost on reload
-	int currenLeaderboardIndex;
+	int currentLeaderboardIndex;
 	// Whether the platform has initialized basic variables
 	bool initialized;
 
@@ -206,15 +206,15 @@ public class GPSManager : MonoBehaviour {
 
 
 		if (leaderboardType == LeaderboardType.Current) {
-			leaderboardType = (LeaderboardType)currenLeaderboardIndex;
+			leaderboardType = (LeaderboardType)currentLeaderboardIndex;
 		}
 		string stringLeaderboard = GetLeaderboardID (leaderboardType);
 		// The index is stored as the enum number, so it also selects the UI page and the slot in
 		// currentScores.
-		currenLeaderboardIndex = ( int ) leaderboardType;
+		currentLeaderboardIndex = ( int ) leaderboardType;
 
 		if (LeaderboardUI.instance) {
-			LeaderboardUI.instance.SelectPage (currenLeaderboardIndex);
+			LeaderboardUI.instance.SelectPage (currentLeaderboardIndex);
 			LeaderboardUI.instance.RefreshBar ();
 		}
 
@@ -319,7 +319,7 @@ public class GPSManager : MonoBehaviour {
 			userScoresPref += string.Format( "{0};{1};{2};{3}_", score.ID, score.Name.Replace ("%", "%25").Replace (";", "%3B").Replace ("_", "%5F"), score.Rank, score.Score);
 		}
 		// The index can be 0..2, the size of currentScores.
-		currentScores [currenLeaderboardIndex] = userScoresPref;
+		currentScores [currentLeaderboardIndex] = userScoresPref;
 	}
 
 	// Waits for the avatars of users, to update them faster
@@ -429,9 +429,9 @@ public class GPSManager : MonoBehaviour {
 		if (_IsUpdatingLeaderboard)
 			return;
 
-		currenLeaderboardIndex++;
-		if (currenLeaderboardIndex > 2) {
-			currenLeaderboardIndex = 0;
+		currentLeaderboardIndex++;
+		if (currentLeaderboardIndex > 2) {
+			currentLeaderboardIndex = 0;
 		}
 		if (_IsCurrentWeekShown) {
 			ShowLeaderboards (LeaderboardType.Current);
@@ -446,9 +446,9 @@ public class GPSManager : MonoBehaviour {
 		if (_IsUpdatingLeaderboard)
 			return;
 
-		currenLeaderboardIndex--;
-		if (currenLeaderboardIndex < 0) {
-			currenLeaderboardIndex = 2;
+		currentLeaderboardIndex--;
+		if (currentLeaderboardIndex < 0) {
+			currentLeaderboardIndex = 2;
 		}
 
 		if (_IsCurrentWeekShown) {
@@ -570,9 +570,9 @@ public class GPSManager : MonoBehaviour {
 	public void RetrieveLeaderboards(LeaderboardType type = LeaderboardType.Current)
 	{
 		if (type == LeaderboardType.Current) {
-			type = (LeaderboardType)currenLeaderboardIndex;
+			type = (LeaderboardType)currentLeaderboardIndex;
 		}
-		currenLeaderboardIndex = ( int ) type;
+		currentLeaderboardIndex = ( int ) type;
 
 		//If a week has passed, store the current retults into the last restult storage
 		//For the past week, so there's always a last result to look at
@@ -592,8 +592,8 @@ public class GPSManager : MonoBehaviour {
 		}
 
 		// The local view always shows the last-week copy, not the current week.
-		string scoresPref = PlayerPrefs.GetString ("lastWeek" + (currenLeaderboardIndex), string.Empty);
-		LeaderboardUI.instance.SelectPage (currenLeaderboardIndex);
+		string scoresPref = PlayerPrefs.GetString ("lastWeek" + (currentLeaderboardIndex), string.Empty);
+		LeaderboardUI.instance.SelectPage (currentLeaderboardIndex);
 
 		RetrieveLeaderboard (scoresPref);
 	}
