@@ -238,10 +238,8 @@ public class GPSManager : MonoBehaviour {
 
 				playerRank = data.PlayerScore.rank;
 				playerID = data.PlayerScore.userID;
-				int rank = 0;
 				foreach( IScore score in data.Scores ){
 					usersScores.Add(new UserScore(score.userID, score.rank, (int)score.value));
-					rank++;
 				}
 				data = null;
 
@@ -520,7 +518,7 @@ public class GPSManager : MonoBehaviour {
 		}
 		int value;
 		int.TryParse(result, out value);
-		return Convert.ToInt32(value);
+		return value;
 	}
 
 	// This method is public so the best of week button in the leaderboards can update it from the users profile
