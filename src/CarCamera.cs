@@ -177,7 +177,7 @@ public class CarCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays crash landing sound with delay equal to _CrashAndingDelay 
+    /// Plays crash landing sound with delay equal to _CrashLAndingDelay
     /// </summary>
     void PlayCrashLandingSound()
     {
