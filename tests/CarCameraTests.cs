@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-7: the car camera, set up on a race scene with the car's tuning from the TSV table.
+// The car camera, set up on a race scene with the car's tuning from the TSV table.
 public class CarCameraTests : GameTest
 {
     PlayerCarControl car;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4, 8, 16, 18-20, 26, 29: the small components on their own.
+// The small components on their own.
 public class ComponentTests : GameTest
 {
     [Fact]

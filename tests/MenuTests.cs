@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 14, 17, 22-25, 28: menus, settings and race labels.
+// Menus, settings and race labels.
 public class MenuTests : GameTest
 {
     [Fact]

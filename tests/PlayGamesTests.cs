@@ -6,7 +6,7 @@ using GooglePlayGames.BasicApi;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10-13 and 21: Play Games sign-in, leaderboards and the leaderboard panel, on a menu scene
+// Play Games sign-in, leaderboards and the leaderboard panel, on a menu scene
 // with the Play Games stand-in behind Social.
 public class PlayGamesTests : GameTest
 {

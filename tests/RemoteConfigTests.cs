@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Job 9: remote config fetched at start through the Firebase replacement, from a file the test writes.
+// Remote config fetched at start through the Firebase replacement, from a file the test writes.
 public class RemoteConfigTests : GameTest
 {
     int finishes;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 15, 27 and 30: touch input through MultiTouchManager, the FX slider, and the race's time gates.
+// Touch input through MultiTouchManager, the FX slider, and the race's time gates.
 public class TouchTests : GameTest
 {
     [Fact]
