@@ -61,11 +61,6 @@ namespace UnityEngine
             clone.transform.eulerAngles = rotation.eulerAngles;
             return clone;
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object

@@ -48,11 +48,6 @@ namespace UnityEngine
         {
             return a + (b - a) * Mathf.Clamp01(t);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
     }
 
     // Holds the rotation as Euler angles, which is all that the scripts read or write.
